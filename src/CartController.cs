@@ -316,7 +316,7 @@ public class CartController : MonoBehaviour
         yield return new WaitForSeconds(Valuables.POPUP_DELAY_TIME);
         GetCoin.SetActive(false);
         GetFreeCoinPopup.SetActive(true);
-        ShopPopup.GetComponent<Animator>().Play(Valuables.POPUP_SHOW_ANIMATION);
+        GetFreeCoinPopup.GetComponent<Animator>().Play(Valuables.POPUP_SHOW_ANIMATION);
         yield return new WaitForSeconds(Valuables.POPUP_DELAY_TIME);
 
         GameController.action.gameState = Valuables.GameState.GETFREECOIN;

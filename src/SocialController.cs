@@ -1,0 +1,3 @@
+public class SocialController {
+	public static SocialController instance;
+}
