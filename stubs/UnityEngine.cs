@@ -219,7 +219,8 @@ namespace UnityEngine
 		internal void Sample()
 		{
 			if (destroyed || !enabled || !gameObject.activeInHierarchy) { Engine.animations.Remove(this); return; }
-			float t = Math.Min((Engine.frame - startFrame) * Engine.Step, playing.length);
+			float t = (Engine.frame - startFrame) * Engine.Step;
+			if (t >= playing.length - 1e-4f) t = playing.length; // the last sample is at the clip's end, as in Unity
 			foreach (KeyValuePair<string, AnimationCurve> c in playing.curves)
 			{
 				float v = c.Value.Evaluate(t);
