@@ -109,7 +109,7 @@ static class Program
 	}
 
 	// One active object a line: its name, texts, buttons, images, animator states, the game components with
-	// their state fields, and its local position when not zero; then its active children, indented.
+	// their state and number fields, and its local position when not zero; then its active children, indented.
 	static void Print(GameObject g, string indent)
 	{
 		if (!g.activeSelf) return;
@@ -121,7 +121,7 @@ static class Program
 			else if (c is Image) s += " sprite=" + (((Image)c).sprite == null ? "none" : ((Image)c).sprite.name) + " fill=" + ((Image)c).fillAmount;
 			else if (c is Animator) s += " animator=" + (((Animator)c).lastPlayed ?? "-");
 			else if (c.GetType().Assembly == Game)
-				s += " [" + c.GetType().Name + string.Concat(c.GetType().GetFields().Where(f => !f.IsStatic && f.FieldType.IsEnum && f.FieldType.Assembly == Game)
+				s += " [" + c.GetType().Name + string.Concat(c.GetType().GetFields().Where(f => !f.IsStatic && (f.FieldType == typeof(int) || f.FieldType.IsEnum && f.FieldType.Assembly == Game))
 					.Select(f => " " + f.Name + "=" + f.GetValue(c))) + "]";
 		}
 		Vector3 p = g.transform.localPosition;
