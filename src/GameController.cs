@@ -33,28 +33,33 @@ public class GameController : MonoBehaviour {
 		GPButtonController.buttoncontroller.GameOverUI.SetActive(true);
 	}
 
-	// Clears every run of 3 or more of the jewel's type through its cell, across (d 0) and down (d 1).
+	// Clears every run of 3 or more of the jewel's type through its cell, across and down.
 	public bool RuleChecker(Jewel jewel){
-		GribManager g = GribManager.manager;
-		List<Jewel> hits = new List<Jewel>();
-		for(int d = 0; d < 2; d++){
-			List<Jewel> run = new List<Jewel>{jewel};
-			for(int s = -1; s <= 1; s += 2){
-				int x = (int)jewel.JewelPosition.x + s * (1 - d), y = (int)jewel.JewelPosition.y + s * d;
-				for(; x >= 0 && y >= 0 && x < g.mapSizeX && y < g.mapSizeY && g.Jewels[x, y] != null && g.Jewels[x, y].JewelType == jewel.JewelType; x += s * (1 - d), y += s * d)
-					run.Add(g.Jewels[x, y]);
-			}
-			if(run.Count >= 3)
-				hits.AddRange(run);
-		}
+		List<Jewel> hits = Run(jewel, 1, 0);
+		hits.AddRange(Run(jewel, 0, 1));
 		foreach(Jewel j in hits){
 			if(j.isDestroy)
 				continue;
 			j.isDestroy = true;
-			g.Jewels[(int)j.JewelPosition.x, (int)j.JewelPosition.y] = null;
+			GribManager.manager.Jewels[(int)j.JewelPosition.x, (int)j.JewelPosition.y] = null;
 			Destroy(j.gameObject);
 		}
 		return hits.Count > 0;
+	}
+
+	// The jewels of the jewel's type in an unbroken line through its cell along (dx, dy), if 3 or more.
+	List<Jewel> Run(Jewel jewel, int dx, int dy){
+		GribManager g = GribManager.manager;
+		List<Jewel> run = new List<Jewel>{jewel};
+		for(int s = -1; s <= 1; s += 2){
+			int x = (int)jewel.JewelPosition.x + s * dx, y = (int)jewel.JewelPosition.y + s * dy;
+			while(x >= 0 && y >= 0 && x < g.mapSizeX && y < g.mapSizeY && g.Jewels[x, y] != null && g.Jewels[x, y].JewelType == jewel.JewelType){
+				run.Add(g.Jewels[x, y]);
+				x += s * dx;
+				y += s * dy;
+			}
+		}
+		return run.Count >= 3 ? run : new List<Jewel>();
 	}
 
 	public void EnableClick(Jewel jewel){
