@@ -86,14 +86,7 @@ public class CartTests : GameTest
 		Load("MapScene");
 		CameraMovement cam = Find<CameraMovement>();
 		c = Find<CartController>();
-		c.OpenGetCoin();
-		Wait(0.6f);
-		Assert.Equal(CameraMovement.MapState.BUYCOIN, cam.state);
-		Assert.True(c.GetCoin.activeSelf);
-		c.CloseGetCoin();
-		Wait(0.6f);
-		Assert.Equal(CameraMovement.MapState.STOP, cam.state);
-		Assert.False(c.GetCoin.activeSelf);
+		// From STOP and back is PlayTests.MapCoinPopups; here the branch from the level popup.
 		cam.PopUp.SetActive(true);
 		cam.state = cam.lastState = CameraMovement.MapState.POPUP;
 		c.OpenGetCoin();
