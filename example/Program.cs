@@ -42,7 +42,8 @@ static class Program
 			case "show": Show(a); return;
 		}
 		int dot = w[0].IndexOf('.');
-		Type t = dot > 0 ? Game.GetType(w[0].Substring(0, dot)) : null;
+		// The game's classes, and of the engine only the phone's inputs: orientation and network.
+		Type t = dot > 0 ? Game.GetType(w[0].Substring(0, dot)) ?? Array.Find(new[] { typeof(Input), typeof(Application) }, e => e.Name == w[0].Substring(0, dot)) : null;
 		if (t == null) { Console.WriteLine("Unknown command or class: " + w[0]); return; }
 		string name = w[0].Substring(dot + 1);
 		Component c = typeof(Component).IsAssignableFrom(t) ? Engine.Find(t) : null;
@@ -108,7 +109,7 @@ static class Program
 		Console.WriteLine("scene: " + Engine.Scenes[Application.loadedLevel].Key);
 	}
 
-	// One active object a line: its name, texts, buttons, images, animator states, the game components with
+	// One active object a line: its name, texts, buttons, images, animator states, sounds, the game components with
 	// their state and number fields, and its local position when not zero; then its active children, indented.
 	static void Print(GameObject g, string indent)
 	{
@@ -120,6 +121,7 @@ static class Program
 			else if (c is Button) s += " interactable=" + ((Button)c).interactable;
 			else if (c is Image) s += " sprite=" + (((Image)c).sprite == null ? "none" : ((Image)c).sprite.name) + " fill=" + ((Image)c).fillAmount;
 			else if (c is Animator) s += " animator=" + (((Animator)c).lastPlayed ?? "-");
+			else if (c is AudioSource) s += " mute=" + ((AudioSource)c).mute + " playing=" + ((AudioSource)c).isPlaying;
 			else if (c.GetType().Assembly == Game)
 				s += " [" + c.GetType().Name + string.Concat(c.GetType().GetFields().Where(f => !f.IsStatic && (f.FieldType == typeof(int) || f.FieldType.IsEnum && f.FieldType.Assembly == Game))
 					.Select(f => " " + f.Name + "=" + f.GetValue(c))) + "]";

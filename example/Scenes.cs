@@ -130,7 +130,6 @@ public static class Scenes
 		GameObject g = Obj("MoreApp", parent, false);
 		MoreApp more = Add<MoreApp>(g);
 		more.Container = Obj("Container", g.transform, true, typeof(RectTransform));
-		GameObject star = Prefab("Star", typeof(RectTransform));
 		more.ItemPrefab = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -139,7 +138,7 @@ public static class Scenes
 			c.Title = Txt("Title", it.transform);
 			c.Description = Txt("Description", it.transform);
 			c.image = Add<Image>(Obj("Image", it.transform));
-			c.Star = star;
+			c.Star = Obj("Star", it.transform, true, typeof(RectTransform));
 		}
 		return g;
 	}

@@ -668,9 +668,8 @@ public class CartController : MonoBehaviour
   
 	IEnumerator IESLOpenGetCoin()
 	{
+		CameraMovement.mcamera.lastState  = CameraMovement.mcamera.state;
 		CameraMovement.mcamera.state = CameraMovement.MapState.DELAY;
-		// lastState is read here but not set in this method. With neither STOP nor POPUP, GetCoin
-		// is not shown, yet the state still becomes BUYCOIN.
 		if(CameraMovement.mcamera.lastState == CameraMovement.MapState.STOP)
 		{
 			GetCoin.SetActive(true);

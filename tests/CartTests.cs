@@ -88,7 +88,7 @@ public class CartTests : GameTest
 		c = Find<CartController>();
 		// From STOP and back is PlayTests.MapCoinPopups; here the branch from the level popup.
 		cam.PopUp.SetActive(true);
-		cam.state = cam.lastState = CameraMovement.MapState.POPUP;
+		cam.state = CameraMovement.MapState.POPUP;
 		c.OpenGetCoin();
 		Wait(0.6f);
 		Assert.Equal("Popup1", cam.PopUp.GetComponent<Animator>().lastPlayed);
@@ -346,6 +346,19 @@ public class CartTests : GameTest
 		IAPController.Instance.ClearTransactions();
 		Wait(0.1f);
 		Assert.Equal(250, PlayerPrefs.GetInt("gold"));
+
+		Load("PlayScene");
+		c = Find<CartController>();
+		Find<GPButtonController>().OpenShop();
+		Wait(0.6f);
+		c.OpenGetCoin();
+		Wait(1.1f);
+		Unibiller.PayForTest("com.dravelia.test.500goldcoins");
+		Wait(1.1f);
+		Assert.Equal(750, PlayerPrefs.GetInt("gold"));
+		Assert.Equal(GS.SHOPPING, GameController.action.gameState);
+		Assert.True(c.ShopPopup.activeSelf);
+		Assert.False(c.GetCoin.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

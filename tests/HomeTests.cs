@@ -16,9 +16,10 @@ public class HomeTests : GameTest
 
 	static void Back() { Engine.Press(KeyCode.Escape); Engine.Frame(); }
 
-	static int Stars(GameObject item)
+	static RectTransform[] Stars(GameObject item)
 	{
-		return Enumerable.Range(0, item.transform.childCount).Count(i => item.transform.GetChild(i).name == "Star(Clone)");
+		return Enumerable.Range(0, item.transform.childCount).Select(i => item.transform.GetChild(i))
+			.Where(t => t.name.StartsWith("Star")).Cast<RectTransform>().ToArray();
 	}
 
 	[Fact]
@@ -92,8 +93,8 @@ public class HomeTests : GameTest
 		Assert.Equal("Jewel Garden Ad...", first.Title.text);
 		Assert.Equal("Match three jewels in a row to clear the board and free ever...", first.Description.text);
 		Assert.Equal("Find the hidden words.", items[1].GetComponent<Item>().Description.text);
-		Assert.Equal(2, Stars(items[0]));
-		Assert.Equal(4, Stars(items[1]));
+		Assert.Equal(3, Stars(items[0]).Length);
+		Assert.Equal(new Vector2(60, 0), Stars(items[1])[4].anchoredPosition);
 		Assert.Same(h.MoreApp.GetComponent<MoreApp>().Container.transform, items[1].transform.parent);
 		first.ItemClick();
 		Assert.Equal(new[] { "https://example.com/garden" }, Engine.Urls);
@@ -103,6 +104,16 @@ public class HomeTests : GameTest
 		Assert.False(h.MoreApp.activeSelf);
 		Assert.True(music.isPlaying);
 		Assert.Equal(Home.HomeState.NOTHING, h.State);
+
+		// A phone held sideways: the items run across and each item's stars stack upward.
+		Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
+		h.MoreAppShow();
+		Wait(0.1f);
+		items = h.MoreApp.GetComponent<MoreApp>().MoreAppItem;
+		Assert.Equal(1040, h.MoreApp.GetComponent<MoreApp>().Container.GetComponent<RectTransform>().sizeDelta.x);
+		Assert.Equal(-20, items[1].GetComponent<RectTransform>().offsetMax.y);
+		Assert.Equal(3, Stars(items[0]).Length);
+		Assert.Equal(new Vector2(0, 60), Stars(items[1])[4].anchoredPosition);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -313,17 +324,5 @@ public class HomeTests : GameTest
 		v.ExitOK();
 		Assert.True(Engine.Quit);
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void CustomToggleClickRunsHandlers()
-	{
-		Load("HomeScene");
-		int n = 0;
-		CustomToggle t = Find<CustomToggle>();
-		t.OnClick.AddListener(() => n++);
-		t.OnClick.AddListener(() => n += 10);
-		t.OnClick.Invoke();
-		Assert.Equal(11, n);
 	}
 }

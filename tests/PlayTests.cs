@@ -211,6 +211,11 @@ public class PlayTests : GameTest
 		Wait(0.6f);
 		Assert.False(cart.GetCoin.activeSelf);
 		Assert.Equal(CameraMovement.MapState.STOP, cam.state);
+		cart.OpenGetCoin();
+		Wait(0.6f);
+		Assert.True(cart.GetCoin.activeSelf);
+		cart.CloseGetCoin();
+		Wait(0.6f);
 		// From the level popup, free coins return to it.
 		cam.state = CameraMovement.MapState.POPUP;
 		cam.PopUp.SetActive(true);
