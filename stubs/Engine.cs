@@ -48,8 +48,7 @@ namespace UnityEngine
 			try { Scenes[index].Value(); } catch (Exception e) { Report(e); }
 			List<MonoBehaviour> made = building;
 			building = null;
-			foreach (MonoBehaviour b in made) if (b.gameObject.activeInHierarchy) Wake(b);
-			foreach (MonoBehaviour b in made) if (b.awoken && Live(b)) Send(b, "OnEnable");
+			Awaken(made);
 		}
 
 		public static void Frame()
@@ -130,13 +129,19 @@ namespace UnityEngine
 			if (!was && now && building == null) Activated(go);
 		}
 
-		// Awake (first time) and OnEnable for the behaviours of a hierarchy that has just become active.
+		// The behaviours of a hierarchy that has just become active.
 		static void Activated(GameObject go)
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			Collect(go, list);
-			foreach (MonoBehaviour b in list) Wake(b);
-			foreach (MonoBehaviour b in list) if (Live(b)) Send(b, "OnEnable");
+			Awaken(list);
+		}
+
+		// Awake (first time) and OnEnable for behaviours just loaded, copied or activated.
+		static void Awaken(List<MonoBehaviour> list)
+		{
+			foreach (MonoBehaviour b in list) if (b.gameObject.activeInHierarchy) Wake(b);
+			foreach (MonoBehaviour b in list) if (b.awoken && Live(b)) Send(b, "OnEnable");
 		}
 
 		static void Collect(GameObject go, List<MonoBehaviour> list)
@@ -237,8 +242,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component) CopyFields((Component)pair.Key, (Component)pair.Value, map);
 			if (building != null) { building.AddRange(made); return root; }
-			foreach (MonoBehaviour b in made) if (b.gameObject.activeInHierarchy) Wake(b);
-			foreach (MonoBehaviour b in made) if (b.awoken && Live(b)) Send(b, "OnEnable");
+			Awaken(made);
 			return root;
 		}
 

@@ -7,6 +7,18 @@ public class CartTests : GameTest
 {
 	static Home LoadHome() { Home.isFirstTime = true; Load("HomeScene"); return Find<Home>(); }
 
+	// PlayScene with the shop open, then its coin pack.
+	static CartController PlayCoinPack()
+	{
+		Load("PlayScene");
+		CartController c = Find<CartController>();
+		Find<GPButtonController>().OpenShop();
+		Wait(0.6f);
+		c.OpenGetCoin();
+		Wait(1.1f);
+		return c;
+	}
+
 	[Fact]
 	public void ShopOpensAndClosesInHomeAndPlay() // job 12
 	{
@@ -99,12 +111,7 @@ public class CartTests : GameTest
 		Assert.Equal(CameraMovement.MapState.POPUP, cam.state);
 		Assert.False(c.GetCoin.activeSelf);
 
-		Load("PlayScene");
-		c = Find<CartController>();
-		Find<GPButtonController>().OpenShop();
-		Wait(0.6f);
-		c.OpenGetCoin();
-		Wait(1.1f);
+		c = PlayCoinPack();
 		Assert.Equal(GS.BUYCOIN, GameController.action.gameState);
 		Assert.True(c.GetCoin.activeSelf);
 		c.CloseGetCoin();
@@ -145,12 +152,7 @@ public class CartTests : GameTest
 		Assert.Equal(CameraMovement.MapState.STOP, cam.state);
 		Assert.False(c.GetFreeCoinPopup.activeSelf);
 
-		Load("PlayScene");
-		c = Find<CartController>();
-		Find<GPButtonController>().OpenShop();
-		Wait(0.6f);
-		c.OpenGetCoin();
-		Wait(1.1f);
+		c = PlayCoinPack();
 		c.GetFreeCoinOpen();
 		Wait(1.1f);
 		Assert.Equal(GS.GETFREECOIN, GameController.action.gameState);
@@ -347,12 +349,7 @@ public class CartTests : GameTest
 		Wait(0.1f);
 		Assert.Equal(250, PlayerPrefs.GetInt("gold"));
 
-		Load("PlayScene");
-		c = Find<CartController>();
-		Find<GPButtonController>().OpenShop();
-		Wait(0.6f);
-		c.OpenGetCoin();
-		Wait(1.1f);
+		c = PlayCoinPack();
 		Unibiller.PayForTest("com.dravelia.test.500goldcoins");
 		Wait(1.1f);
 		Assert.Equal(750, PlayerPrefs.GetInt("gold"));
