@@ -37,8 +37,9 @@ public class CartController : MonoBehaviour
     /// </summary>
     public Valuables.GameState lastgamestate;
     /// <summary>
-    /// Set by IEPlayWarning. Unlike lastgamestate, nothing overwrites it while the coin popup is
-    /// open, so GamePlayGetCoinHide can still return to the prepare panel.
+    /// Set by IEPlayWarning, and cleared when the coin popup opens from the shop. Unlike
+    /// lastgamestate, nothing overwrites it while the coin popup is open, so GamePlayGetCoinHide
+    /// can still return to the prepare panel.
     /// </summary>
     public bool isPrepare;
     private Home.HomeState homelaststate;
@@ -491,6 +492,7 @@ public class CartController : MonoBehaviour
         if(lastgamestate == Valuables.GameState.SHOPPING)
         {
             ShopPopup.GetComponent<Animator>().Play(Valuables.POPUP_HIDE_ANIMATION);
+            isPrepare = false;
         }
         else if(lastgamestate == Valuables.GameState.WARNING)
         {

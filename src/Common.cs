@@ -130,10 +130,10 @@ public class Common : MonoBehaviour {
 				yield return null;
 			}
 			Obj.transform.localPosition = endLocalPosition;
-			Obj.isMove = false;
 			GribManager.manager.Jewels[(int)Obj.JewelPosition.x,(int)Obj.JewelPosition.y] = Obj;
 			index ++;
 		}
+		Obj.isMove = false;
 		Obj.ChangeToCry();
 		Obj.RenderAnimator.Play ("bounce");
 		if(GameController.action.RuleChecker(Obj)){

@@ -176,12 +176,12 @@ public class Home : MonoBehaviour
         // unset, so audio defaults to on.
         if (PlayerPrefs.GetInt("SOUND") == 0)
         {
-            AudioButton[0].sprite = AudioSprites[1];
+            AudioButton[0].sprite = AudioSprites[0];
             SoundController.Sound.SoundON();
         }
         else
         {
-            AudioButton[0].sprite = AudioSprites[0];
+            AudioButton[0].sprite = AudioSprites[1];
             SoundController.Sound.SoundMute();
         }
 
@@ -233,6 +233,7 @@ public class Home : MonoBehaviour
     public void SettingClick()
     {
         State = HomeState.SETTING;
+        StopCoroutine("DisableSetting");
         Setting.SetActive(true);
         Setting.transform.GetChild(0).animation.Play("settingOn");
     }
@@ -241,7 +242,7 @@ public class Home : MonoBehaviour
         State = HomeState.NOTHING;
         Setting.transform.GetChild(0).animation.Play("settingOff");
         StopCoroutine("DisableSetting");
-        StartCoroutine(DisableSetting());
+        StartCoroutine("DisableSetting");
     }
     IEnumerator DisableSetting()
     {

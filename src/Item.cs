@@ -25,7 +25,7 @@ public class Item : MonoBehaviour {
 
 	void setStar(int stars)
 	{
-		if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft || Input.deviceOrientation == DeviceOrientation.LandscapeRight) 
+		if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight) 
 		{
 			for (int i = 1; i < stars; i++) 
 			{

@@ -23,7 +23,7 @@ public class MoreApp : MonoBehaviour {
 		dtsize = (count / 2 + count % 2) * 295;
 		mrect = Container.GetComponent<RectTransform>();
 
-		if (Input.deviceOrientation == DeviceOrientation.LandscapeRight || Input.deviceOrientation == DeviceOrientation.LandscapeLeft) 
+		if (Screen.orientation == ScreenOrientation.LandscapeRight || Screen.orientation == ScreenOrientation.LandscapeLeft) 
 		{
 			mrect.sizeDelta = new Vector2(
 				dtsize - 140 , mrect.sizeDelta.y);

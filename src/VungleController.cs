@@ -10,6 +10,7 @@ public class VungleController : MonoBehaviour {
 	public string androidAppID;
 	public string iosAppID;
 	public Text[] CoinText;
+	bool isViewed;
 
 	public void InitVungle(){
 		Vungle.init(androidAppID, iosAppID);
@@ -54,13 +55,16 @@ public class VungleController : MonoBehaviour {
 		
 		SoundController.Sound.SoundResume ();
 		MusicController.Music.audiosource.Play ();
-		AddCoin (PelneVia.pelneVia.coinWatchVideo);
+		if (isViewed) {
+			AddCoin (PelneVia.pelneVia.coinWatchVideo);
 
-		PelneVia.pelneVia.SendEvent (eventName, "Get Free Coins", "Watching video");
+			PelneVia.pelneVia.SendEvent (eventName, "Get Free Coins", "Watching video");
+		}
 	}
 	
 	
 	public void videoViewed (double timeWatched, double totalDuration) { 
+		isViewed = timeWatched >= totalDuration;
 	}
 
 	public void onCachedAdAvailable(){

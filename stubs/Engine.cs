@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly List<Timed> invokes = new List<Timed>(), destroys = new List<Timed>();
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> messages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
-		class Routine { public MonoBehaviour owner; public IEnumerator e; public int frame; public double at; public bool dead; }
+		class Routine { public MonoBehaviour owner; public IEnumerator e; public string name; public int frame; public double at; public bool dead; }
 		class Timed { public Object target; public string method; public double at; }
 
 		public static List<GameObject> Objects { get { return objects; } }
@@ -57,6 +57,9 @@ namespace UnityEngine
 			time = frame * (double)Step;
 			keys = pressed;
 			pressed = new HashSet<KeyCode>();
+			// The screen turns with the device, and keeps its orientation while the device lies flat or is unknown.
+			if (Input.deviceOrientation >= DeviceOrientation.Portrait && Input.deviceOrientation <= DeviceOrientation.LandscapeRight)
+				Screen.orientation = (ScreenOrientation)Input.deviceOrientation;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 				if (b.awoken && !b.started && Live(b)) { b.started = true; Send(b, "Start"); }
 			foreach (MonoBehaviour b in behaviours.ToArray())
@@ -173,6 +176,18 @@ namespace UnityEngine
 				if (m != null) return m;
 			}
 			return null;
+		}
+
+		internal static Coroutine StartRoutine(MonoBehaviour owner, string name)
+		{
+			Coroutine c = StartRoutine(owner, (IEnumerator)Lookup(owner.GetType(), name).Invoke(owner, null));
+			if (c != null) routines[routines.Count - 1].name = name;
+			return c;
+		}
+
+		internal static void StopRoutine(MonoBehaviour owner, string name)
+		{
+			foreach (Routine r in routines) if (r.owner == owner && r.name == name) r.dead = true;
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)

@@ -107,8 +107,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-		// Stops only coroutines that were started by method name; the game starts none that way.
-		public void StopCoroutine(string methodName) { }
+		public Coroutine StartCoroutine(string methodName) { return Engine.StartRoutine(this, methodName); }
+		// Stops only coroutines that were started by method name.
+		public void StopCoroutine(string methodName) { Engine.StopRoutine(this, methodName); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 	}
 
@@ -294,6 +295,11 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return Engine.keys.Contains(key); }
 	}
 
+	public static class Screen
+	{
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+	}
+
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.Step; } }
@@ -337,6 +343,7 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape, Return, Space }
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 

@@ -3,6 +3,7 @@ using System;
 public static class Vungle {
 	const double Length = 15;
 	public static bool noAds; // set by tests only: no ad is ever available
+	public static bool skip; // set by tests only: the user closes the ad halfway
 	static bool cached;
 	public static event Action onAdStartedEvent, onAdEndedEvent, onCachedAdAvailableEvent;
 	public static event Action<double, double> onAdViewedEvent;
@@ -12,7 +13,7 @@ public static class Vungle {
 		if (!isAdvertAvailable()) return;
 		cached = false;
 		onAdStartedEvent?.Invoke();
-		onAdViewedEvent?.Invoke(Length, Length);
+		onAdViewedEvent?.Invoke(skip ? Length / 2 : Length, Length);
 		onAdEndedEvent?.Invoke();
 		cached = !noAds;
 		if (cached) onCachedAdAvailableEvent?.Invoke();

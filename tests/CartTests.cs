@@ -217,6 +217,12 @@ public class CartTests : GameTest
 
 		gp.OpenShop();
 		Wait(0.6f);
+		c.OpenGetCoin();
+		Wait(1.1f);
+		c.CloseGetCoin();
+		Wait(1.1f);
+		Assert.Equal(GS.SHOPPING, GameController.action.gameState);
+		Assert.True(c.ShopPopup.activeSelf);
 		c.BuyHammer();
 		Wait(1.1f);
 		Assert.Equal(GS.WARNING, GameController.action.gameState);
@@ -260,6 +266,14 @@ public class CartTests : GameTest
 		Assert.InRange(shown, 1, 39);
 		Wait(2f);
 		Assert.Equal("40", c.coinNumbers[0].text);
+		Assert.Equal("40", c.coinNumbers[1].text);
+
+		// Closed halfway: sound comes back, no coins.
+		Vungle.skip = true;
+		c.PlayVideo();
+		Wait(3f);
+		Assert.True(music.isPlaying);
+		Assert.Equal(40, PlayerPrefs.GetInt("gold"));
 		Assert.Equal("40", c.coinNumbers[1].text);
 		Assert.Empty(Engine.Exceptions);
 	}

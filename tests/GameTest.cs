@@ -17,7 +17,9 @@ public abstract class GameTest
 		Engine.Quit = false;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Input.deviceOrientation = DeviceOrientation.Unknown;
+		Screen.orientation = ScreenOrientation.Portrait;
 		Vungle.noAds = false;
+		Vungle.skip = false;
 	}
 
 	// Loads the scene and runs its first frame (Start).

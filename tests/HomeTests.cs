@@ -35,7 +35,7 @@ public class HomeTests : GameTest
 		PlayerPrefs.SetInt("SOUND", 1);
 		Load("HomeScene");
 		Home h = Home.home;
-		Assert.Same(h.AudioSprites[0], h.AudioButton[0].sprite);
+		Assert.Same(h.AudioSprites[1], h.AudioButton[0].sprite);
 		Assert.Same(h.AudioSprites[2], h.AudioButton[1].sprite);
 		Assert.True(SoundController.Sound.audiosource.mute);
 		Assert.False(music.mute);
@@ -107,12 +107,23 @@ public class HomeTests : GameTest
 
 		// A phone held sideways: the items run across and each item's stars stack upward.
 		Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
+		Engine.Frame();
 		h.MoreAppShow();
 		Wait(0.1f);
 		items = h.MoreApp.GetComponent<MoreApp>().MoreAppItem;
 		Assert.Equal(1040, h.MoreApp.GetComponent<MoreApp>().Container.GetComponent<RectTransform>().sizeDelta.x);
 		Assert.Equal(-20, items[1].GetComponent<RectTransform>().offsetMax.y);
 		Assert.Equal(3, Stars(items[0]).Length);
+		Assert.Equal(new Vector2(0, 60), Stars(items[1])[4].anchoredPosition);
+
+		// Laid flat, the phone keeps the screen across.
+		h.MoreAppHide();
+		Input.deviceOrientation = DeviceOrientation.FaceUp;
+		Engine.Frame();
+		h.MoreAppShow();
+		Wait(0.1f);
+		items = h.MoreApp.GetComponent<MoreApp>().MoreAppItem;
+		Assert.Equal(-20, items[1].GetComponent<RectTransform>().offsetMax.y);
 		Assert.Equal(new Vector2(0, 60), Stars(items[1])[4].anchoredPosition);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -122,15 +133,16 @@ public class HomeTests : GameTest
 	{
 		Load("HomeScene");
 		Home h = Home.home;
+		Assert.Same(h.AudioSprites[0], h.AudioButton[0].sprite);
 		h.SoundClick();
 		Assert.Equal(1, PlayerPrefs.GetInt("SOUND"));
 		Assert.True(SoundController.Sound.audiosource.mute);
-		Assert.Same(h.AudioSprites[0], h.AudioButton[0].sprite);
+		Assert.Same(h.AudioSprites[1], h.AudioButton[0].sprite);
 		h.MusicClick();
 		Assert.Equal(1, PlayerPrefs.GetInt("MUSIC"));
 		Assert.True(MusicController.Music.audiosource.mute);
 		Assert.Same(h.AudioSprites[3], h.AudioButton[1].sprite);
-		Assert.Same(h.AudioSprites[0], h.AudioButton[0].sprite);
+		Assert.Same(h.AudioSprites[1], h.AudioButton[0].sprite);
 		h.SoundClick();
 		h.MusicClick();
 		Assert.Equal(0, PlayerPrefs.GetInt("SOUND"));
