@@ -180,9 +180,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, string name)
 		{
-			Coroutine c = StartRoutine(owner, (IEnumerator)Lookup(owner.GetType(), name).Invoke(owner, null));
-			if (c != null) routines[routines.Count - 1].name = name;
-			return c;
+			return StartRoutine(owner, (IEnumerator)Lookup(owner.GetType(), name).Invoke(owner, null), name);
 		}
 
 		internal static void StopRoutine(MonoBehaviour owner, string name)
@@ -190,14 +188,14 @@ namespace UnityEngine
 			foreach (Routine r in routines) if (r.owner == owner && r.name == name) r.dead = true;
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e, string name = null)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Routine r = new Routine { owner = owner, e = e };
+			Routine r = new Routine { owner = owner, e = e, name = name };
 			routines.Add(r);
 			Advance(r);
 			return new Coroutine();
