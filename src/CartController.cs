@@ -54,8 +54,7 @@ public class CartController : MonoBehaviour
         // Sharing the label array lets ad rewards refresh the same coin labels this controller
         // uses.
         PelneVia.pelneVia.VideoAds.CoinText = coinNumbers;
-        int copiesOwned = PlayerPrefs.GetInt(Valuables.KEY_COIN, 0);
-        SetcoinNumber(copiesOwned);
+        SetcoinNumber(PlayerPrefs.GetInt(Valuables.KEY_COIN, 0));
         SetEnableButton();
         // Relies on each button's child order: child 2 is the caption and the first child of child
         // 3 shows the reward amount.
@@ -217,19 +216,19 @@ public class CartController : MonoBehaviour
     /// </summary>
     bool BuyChecker(int itemCost, string keyItem)
     {
-        int copiesOwned = PlayerPrefs.GetInt(Valuables.KEY_COIN, 0);
+        int coins = PlayerPrefs.GetInt(Valuables.KEY_COIN, 0);
         int CurrentAmount = PlayerPrefs.GetInt(keyItem, 0);
-        if (copiesOwned < itemCost)
+        if (coins < itemCost)
         {
-            SetcoinNumber(copiesOwned);
+            SetcoinNumber(coins);
             Warning();
             return false;
         }
         // The item count is written before the coin total.
         PlayerPrefs.SetInt(keyItem, CurrentAmount + 1);
-        copiesOwned -= itemCost;
-        PlayerPrefs.SetInt(Valuables.KEY_COIN, copiesOwned);
-        SetcoinNumber(copiesOwned);
+        coins -= itemCost;
+        PlayerPrefs.SetInt(Valuables.KEY_COIN, coins);
+        SetcoinNumber(coins);
         // In gameplay the GameController re-reads the player's items so the new one can be used at
         // once.
         if(Application.loadedLevel == 3)
