@@ -72,7 +72,7 @@ public class Common : MonoBehaviour {
 		}
 
 		if(!Obj.isDestroy){
-			Obj.transform.localPosition = new Vector3(Obj.JewelPosition.x * 0.59f, Obj.JewelPosition.y * 0.59f, _endLocalposition.z);
+			Obj.transform.localPosition = new Vector3(Obj.JewelPosition.x * Valuables.cellSize, Obj.JewelPosition.y * Valuables.cellSize, _endLocalposition.z);
 		}
 		Obj.isMove = false;
 		Obj.ChangeToCry();
@@ -116,17 +116,17 @@ public class Common : MonoBehaviour {
 	IEnumerator IEmoveFromList(Jewel Obj, List<Vector2> listPosition , float speed){
 		lastObj = Obj;
 		int index = 0;
-		float hs = 1;
+		float speedFactor = 1;
 		Obj.isMove = true;
 		while (index < listPosition.Count){
 			Vector3 endLocalPosition = listPosition[index];
 			if(Obj.transform.localPosition.x != endLocalPosition.x){
-				hs = 1.1f;
+				speedFactor = 1.1f;
 			}else{
-				hs = 1;
+				speedFactor = 1;
 			}
 			while(Obj.transform.localPosition.y - endLocalPosition.y > 0.1f){
-				Obj.transform.localPosition = Vector3.MoveTowards(Obj.transform.localPosition,endLocalPosition, Time.deltaTime * speed * hs);
+				Obj.transform.localPosition = Vector3.MoveTowards(Obj.transform.localPosition,endLocalPosition, Time.deltaTime * speed * speedFactor);
 				yield return null;
 			}
 			Obj.transform.localPosition = endLocalPosition;
@@ -152,9 +152,8 @@ public class Common : MonoBehaviour {
 	}
 
 	public static IEnumerator moveFromLocal(Jewel Obj, Vector3 targetLocalPosition, float speed){
-			Vector3 endLocalPosition = targetLocalPosition;
-			while(Obj.transform.localPosition.y - endLocalPosition.y > 0.1f){
-				Obj.transform.localPosition = Vector3.MoveTowards(Obj.transform.localPosition,endLocalPosition, Time.deltaTime * speed);
+			while(Obj.transform.localPosition.y - targetLocalPosition.y > 0.1f){
+				Obj.transform.localPosition = Vector3.MoveTowards(Obj.transform.localPosition,targetLocalPosition, Time.deltaTime * speed);
 				yield return null;
 			}
 			Obj.transform.localPosition = targetLocalPosition;
@@ -199,9 +198,8 @@ public class Common : MonoBehaviour {
 		}
 	}
 	IEnumerator IEmoveEffectTo(GameObject Obj, Vector3 _endposition, float _speed, IEnumerator nextstep = null){
-		Vector3 endLocalPosition = _endposition;
-		while(Vector2.Distance(Obj.transform.position, endLocalPosition) > 0.1f){
-			Obj.transform.position = Vector3.MoveTowards(Obj.transform.position,endLocalPosition, Time.deltaTime * _speed);
+		while(Vector2.Distance(Obj.transform.position, _endposition) > 0.1f){
+			Obj.transform.position = Vector3.MoveTowards(Obj.transform.position,_endposition, Time.deltaTime * _speed);
 			yield return null;
 		}
 		Obj.transform.position = _endposition;
