@@ -12,7 +12,7 @@ public class MoreApp : MonoBehaviour {
 	GameObject tmp;
 	RectTransform mrect;
 	
-	float dtsize=0;
+	float contentSize=0;
 	
 	IEnumerator Spawner()
 	{
@@ -20,14 +20,14 @@ public class MoreApp : MonoBehaviour {
 		if(count < PelneVia.pelneVia.MoreApp.Count)
 			count = PelneVia.pelneVia.MoreApp.Count;
 
-		dtsize = (count / 2 + count % 2) * 295;
+		contentSize = (count / 2 + count % 2) * 295;
 		mrect = Container.GetComponent<RectTransform>();
 
 		if (Screen.orientation == ScreenOrientation.LandscapeRight || Screen.orientation == ScreenOrientation.LandscapeLeft) 
 		{
 			mrect.sizeDelta = new Vector2(
-				dtsize - 140 , mrect.sizeDelta.y);
-			mrect.anchoredPosition = new Vector2( dtsize / 2 ,mrect.anchoredPosition.y);
+				contentSize - 140 , mrect.sizeDelta.y);
+			mrect.anchoredPosition = new Vector2( contentSize / 2 ,mrect.anchoredPosition.y);
 			
 			int j = 0;
 			
@@ -47,8 +47,8 @@ public class MoreApp : MonoBehaviour {
 		}
 		else
 		{
-			mrect.sizeDelta = new Vector2(  mrect.sizeDelta.x  , dtsize + 10);
-			mrect.anchoredPosition = new Vector2( mrect.anchoredPosition.x, - dtsize / 2 - 140);
+			mrect.sizeDelta = new Vector2(  mrect.sizeDelta.x  , contentSize + 10);
+			mrect.anchoredPosition = new Vector2( mrect.anchoredPosition.x, - contentSize / 2 - 140);
 			
 			int j = 0;
 			
@@ -56,11 +56,11 @@ public class MoreApp : MonoBehaviour {
 			{
 				if( i % 2 == 0) 
 				{
-					InsItemVerticle(i, j, ItemPrefab[0], true, 1);
+					InsItemVertical(i, j, ItemPrefab[0], true, 1);
 				}
 				else 
 				{
-					InsItemVerticle(i, j, ItemPrefab[1], true, -1);
+					InsItemVertical(i, j, ItemPrefab[1], true, -1);
 					j++;
 				}
 				yield return new WaitForEndOfFrame();
@@ -68,39 +68,39 @@ public class MoreApp : MonoBehaviour {
 		}
 	}
 	
-	void InsItemHorizontal(int index, int d, GameObject prefab, bool b, int hs)
+	void InsItemHorizontal(int index, int pair, GameObject prefab, bool withInfo, int side)
 	{
 		tmp = (GameObject) Instantiate(prefab);
 		mrect = tmp.GetComponent<RectTransform>();
 		mrect.SetParent(Container.transform, false);
-		mrect.anchoredPosition = new Vector2(d * 295, hs * mrect.anchoredPosition.y );
+		mrect.anchoredPosition = new Vector2(pair * 295, side * mrect.anchoredPosition.y );
 		
-		if(hs < 0)
+		if(side < 0)
 		{
 			mrect.offsetMax = new Vector2(mrect.offsetMax.x,-20);
 			mrect.offsetMin = new Vector2(mrect.offsetMin.x,10);
 		}
 		
-		if(b == true){
+		if(withInfo == true){
 			tmp.GetComponent<Item>().SetItem(PelneVia.pelneVia.MoreApp[index]);
 		}
 		MoreAppItem.Add(tmp);
 	}
 	
-	void InsItemVerticle(int index, int d, GameObject prefab, bool b,  int hs)
+	void InsItemVertical(int index, int pair, GameObject prefab, bool withInfo,  int side)
 	{
 		tmp = (GameObject) Instantiate(prefab);
 		mrect = tmp.GetComponent<RectTransform>();
 		mrect.SetParent(Container.transform, false);
-		mrect.anchoredPosition = new Vector2( hs * mrect.anchoredPosition.x,  - d * 295);
+		mrect.anchoredPosition = new Vector2( side * mrect.anchoredPosition.x,  - pair * 295);
 
-		if(hs < 0)
+		if(side < 0)
 		{
 			mrect.offsetMax = new Vector2(-20 , mrect.offsetMax.y);
 			mrect.offsetMin = new Vector2(10, mrect.offsetMin.y);
 		}
 		
-		if(b == true){
+		if(withInfo == true){
 			tmp.GetComponent<Item>().SetItem(PelneVia.pelneVia.MoreApp[index]);
 		}
 		MoreAppItem.Add(tmp);
