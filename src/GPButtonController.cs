@@ -113,7 +113,7 @@ public class GPButtonController : MonoBehaviour {
 		// Level is used directly as the index into MyData, so with Level below 48 the entry after
 		// the current level is loaded. In any other state or at Level 48 or above, the map
 		// selection scene loads straight away.
-		if( GameController.action.gameState == Valuables.GameState.WIN && PLayerInfo.MapPlayer.Level < 48) {
+		if( GameController.action.gameState == Valuables.GameState.WIN && PLayerInfo.MapPlayer.Level < Valuables.MaxLevel) {
 			Preload.map =DataLoader.MyData[ PLayerInfo.MapPlayer.Level];
 			// The index of the level being started is stored under LASTINDEX.
 			PlayerPrefs.SetInt("LASTINDEX", PLayerInfo.MapPlayer.Level);

@@ -9,7 +9,7 @@ public class GetHeartController : MonoBehaviour {
 	public GameObject buttonBuy;
 
 	void Start () {
-		int c = (int)PlayerPrefs.GetInt(Valuables.KEY_COIN, 0);
+		int c = PlayerPrefs.GetInt(Valuables.KEY_COIN, 0);
 		// With exactly 100 coins the button stays hidden.
 		if(c>100){
 			buttonBuy.SetActive(true);

@@ -52,9 +52,7 @@ public class Item : MonoBehaviour {
 	{
 		if(input.Length >= limit)
 		{
-			int len = limit;
-			
-			return input.Substring(0,len) + "...";
+			return input.Substring(0,limit) + "...";
 		}
 		return input;
 	}
