@@ -16,7 +16,7 @@ public class GPButtonController : MonoBehaviour {
 	public void Pause() {
 		if(GameController.action.gameState == Valuables.GameState.PLAYING) {
 			if(Help.help != null) {
-				Help.help.DiableHelp(true);
+				Help.help.DisableHelp(true);
 				Supporter.sp.DisableSP();
 			}
 			PauseUI.gameObject.SetActive(true);

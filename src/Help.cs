@@ -8,8 +8,8 @@ public class Help : MonoBehaviour {
 		help = this;
 	}
 
-	public void DiableHelp(bool b){
-		hint.SetActive(!b);
+	public void DisableHelp(bool disable){
+		hint.SetActive(!disable);
 	}
 
 	public void HelpStart(){
