@@ -20,7 +20,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void ShopOpensAndClosesInHomeAndPlay() // job 12
+	public void ShopOpensAndClosesInHomeAndPlay()
 	{
 		Home h = LoadHome();
 		h.OpenShop();
@@ -44,7 +44,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void BuyingSpendsCostSavesKeyShowsSlotAndWarnsWhenShort() // job 13
+	public void BuyingSpendsCostSavesKeyShowsSlotAndWarnsWhenShort()
 	{
 		PlayerPrefs.SetInt("gold", 300);
 		Home h = LoadHome();
@@ -78,7 +78,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void CoinPackPopupOpensAndClosesInHomeMapAndPlay() // job 14
+	public void CoinPackPopupOpensAndClosesInHomeMapAndPlay()
 	{
 		Home h = LoadHome();
 		CartController c = Find<CartController>();
@@ -123,7 +123,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void FreeCoinPopupOpensAndClosesInHomeMapAndPlay() // job 15
+	public void FreeCoinPopupOpensAndClosesInHomeMapAndPlay()
 	{
 		Home h = LoadHome();
 		CartController c = Find<CartController>();
@@ -246,7 +246,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void WatchVideoAddsCoinsCountsLabelsUpAndPausesMusic() // job 16
+	public void WatchVideoAddsCoinsCountsLabelsUpAndPausesMusic()
 	{
 		LoadHome();
 		CartController c = Find<CartController>();
@@ -279,7 +279,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void RateRewardPaysOnceAndNotOffline() // job 17
+	public void RateRewardPaysOnceAndNotOffline()
 	{
 		LoadHome();
 		CartController c = Find<CartController>();
@@ -302,7 +302,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void InstallOfferPaysOnceAndIsNotListedAgain() // job 18
+	public void InstallOfferPaysOnceAndIsNotListedAgain()
 	{
 		Home h = LoadHome();
 		CartController c = Find<CartController>();
@@ -336,7 +336,7 @@ public class CartTests : GameTest
 	}
 
 	[Fact]
-	public void CoinPacksShowPriceFakeFailUnpaidAndPaidPackReturnsToShop() // job 19
+	public void CoinPacksShowPriceFakeFailUnpaidAndPaidPackReturnsToShop()
 	{
 		Home h = LoadHome();
 		CartController c = Find<CartController>();
